@@ -1,0 +1,11 @@
+using System;
+
+namespace Evvovik.Connect.Logging.Frontend.Library.Postsharp
+{
+    /// <summary>
+    /// the attribute to mark a method that LogTraceAttribute should be ignored
+    /// </summary>
+    public class LogTraceIgnoreAttribute : Attribute
+    {
+    }
+}
