@@ -94,9 +94,9 @@ namespace Evvovik.Connect.Logging.Tests
     }
 
     [Fact]
-    public void NoAspectThrowsForAStaticMethod()
+    public void BothAspectsLogAStaticMethodUnderItsDeclaringType()
     {
-      LogCapture.Start();
+      IList<string> logs = LogCapture.Start();
       MethodExecutionArgs twice = Args(null, "Twice", 4);
       twice.ReturnValue = 8;
       twice.Exception = new InvalidOperationException();
@@ -106,6 +106,15 @@ namespace Evvovik.Connect.Logging.Tests
       trace.OnSuccess(twice);
       trace.OnException(twice);
       new LogExceptionAttribute().OnException(twice);
+
+      string unhandled = Name + "|Error|Unhandled exception in method Twice|" + twice.Exception.Message + "|";
+      Assert.Equal(new[]
+                   {
+                     "Call." + Name + "|Debug|enter>  Twice([a=4])||",
+                     "Call." + Name + "|Debug|leave>  Twice() => [Twice=8]||",
+                     unhandled,
+                     unhandled
+                   }, logs);
     }
 
     [Fact]

@@ -19,8 +19,8 @@ namespace Evvovik.Connect.Logging.Frontend.Library.Postsharp
         private IClassLogger GetLogger(MethodExecutionArgs args)
         {
             // The logger is keyed by the runtime type of the instance, so a subclass logs under
-            // its own name; args.Instance is null for static methods, which makes this throw.
-            return LoggerFactory.GetClassLogger(args.Instance.GetType());
+            // its own name; a static method has no instance and logs under its declaring type.
+            return LoggerFactory.GetClassLogger(args.Instance?.GetType() ?? args.Method.DeclaringType);
         }
     
         /// <summary>

@@ -20,7 +20,7 @@ namespace Evvovik.Connect.Logging.Frontend.Library.Postsharp
         /// <returns>the logger</returns>
         private IClassLogger GetLogger(MethodExecutionArgs args)
         {
-            return LoggerFactory.GetClassLogger(args.Instance.GetType());
+            return LoggerFactory.GetClassLogger(args.Instance?.GetType() ?? args.Method.DeclaringType);
         }
 
         /// <summary>
