@@ -40,7 +40,7 @@ namespace Evvovik.Connect.Logging.Core
       if (parameter != null)
       {
         if (!string.IsNullOrWhiteSpace(parameter.Name))
-          str.AppendFormat(parameter.Name);
+          str.Append(parameter.Name);
 
         str.Append('=');
         StringBuilder paramValue = FormatSafelyParameterValue(parameter);
