@@ -103,7 +103,7 @@ namespace Evvovik.Connect.Logging.Tests
       Assert.Equal(new[]
                    {
                      "Call." + Name + "|Debug|enter>  M([only=\"<none>\"])||",
-                     "Call." + Name + "|Debug|enter>  M([a=1], [])||"
+                     "Call." + Name + "|Debug|enter>  M([a=1], [b=\"<none>\"])||"
                    }, logs);
     }
 

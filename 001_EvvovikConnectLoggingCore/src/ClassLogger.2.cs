@@ -51,7 +51,8 @@ namespace Evvovik.Connect.Logging.Core
 
       if (args != null)
       {
-        // Rounds up so an odd count gets a slot: 3 args give 2 parameters.
+        // Rounds up so an odd count gets a slot: 3 args give 2 parameters, the last name with
+        // "<none>" as its value, as a lone name has.
         parameters = new Parameter[(args.Length + 1)/2];
         if (args.Length == 1)
         {
@@ -63,12 +64,12 @@ namespace Evvovik.Connect.Logging.Core
         }
         else
         {
-          for (int i = 1; i < args.Length; i += 2)
+          for (int i = 1; i <= args.Length; i += 2)
           {
             parameters[i/2] = new Parameter
             {
               Name = args[i - 1].ToString(),
-              Value = args[i]
+              Value = (i < args.Length) ? args[i] : "<none>"
             };
           }
         }
