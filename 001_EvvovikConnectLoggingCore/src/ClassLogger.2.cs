@@ -51,27 +51,16 @@ namespace Evvovik.Connect.Logging.Core
 
       if (args != null)
       {
-        // Rounds up so an odd count gets a slot: 3 args give 2 parameters, the last name with
-        // "<none>" as its value, as a lone name has.
+        // Rounds up so an odd count gets a slot: 3 args give 2 parameters, and the last name
+        // (or a lone one) gets "<none>" as its value.
         parameters = new Parameter[(args.Length + 1)/2];
-        if (args.Length == 1)
+        for (int i = 1; i <= args.Length; i += 2)
         {
-          parameters[0] = new Parameter
-                            {
-                              Name = args[0].ToString(),
-                              Value = "<none>"
-                            };
-        }
-        else
-        {
-          for (int i = 1; i <= args.Length; i += 2)
+          parameters[i/2] = new Parameter
           {
-            parameters[i/2] = new Parameter
-            {
-              Name = args[i - 1].ToString(),
-              Value = (i < args.Length) ? args[i] : "<none>"
-            };
-          }
+            Name = args[i - 1].ToString(),
+            Value = (i < args.Length) ? args[i] : "<none>"
+          };
         }
       }
 
