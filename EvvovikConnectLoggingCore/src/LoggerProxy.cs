@@ -60,7 +60,7 @@ namespace Evvovik.Connect.Logging.Core
 		/// Without an exception the format and args go straight to NLog, which does its own
 		/// formatting and level check.
 		/// </summary>
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void FatalFormat(string format, params object[] args)
 		{
 			m_Logger.Fatal(format, args);
@@ -76,7 +76,7 @@ namespace Evvovik.Connect.Logging.Core
 				m_Logger.Fatal(StringHelper.StringFormatSafe(null, format, args), exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void FatalFormat(IFormatProvider provider, string format, params object[] args)
 		{
 			m_Logger.Fatal(provider, format, args);
@@ -109,7 +109,7 @@ namespace Evvovik.Connect.Logging.Core
 			m_Logger.Error(message as string, exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void ErrorFormat(string format, params object[] args)
 		{
 			m_Logger.Error(format, args);
@@ -125,7 +125,7 @@ namespace Evvovik.Connect.Logging.Core
 				m_Logger.Error(StringHelper.StringFormatSafe(null, format, args), exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void ErrorFormat(IFormatProvider provider, string format, params object[] args)
 		{
 			m_Logger.Error(provider, format, args);
@@ -155,7 +155,7 @@ namespace Evvovik.Connect.Logging.Core
 			m_Logger.Warn(message as string, exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void WarnFormat(string format, params object[] args)
 		{
 			m_Logger.Warn(format, args);
@@ -171,7 +171,7 @@ namespace Evvovik.Connect.Logging.Core
 				m_Logger.Warn(StringHelper.StringFormatSafe(null, format, args), exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void WarnFormat(IFormatProvider provider, string format, params object[] args)
 		{
 			m_Logger.Warn(provider, format, args);
@@ -201,7 +201,7 @@ namespace Evvovik.Connect.Logging.Core
 			m_Logger.Info(message as string, exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void InfoFormat(string format, params object[] args)
 		{
 			m_Logger.Info(format, args);
@@ -216,7 +216,7 @@ namespace Evvovik.Connect.Logging.Core
 				m_Logger.Info(StringHelper.StringFormatSafe(null, format, args), exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void InfoFormat(IFormatProvider provider, string format, params object[] args)
 		{
 			m_Logger.Info(provider, format, args);
@@ -246,7 +246,7 @@ namespace Evvovik.Connect.Logging.Core
 			m_Logger.Debug(message as string, exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void DebugFormat(string format, params object[] args)
 		{
 			m_Logger.Debug(format, args);
@@ -261,7 +261,7 @@ namespace Evvovik.Connect.Logging.Core
 				m_Logger.Debug(StringHelper.StringFormatSafe(null, format, args), exception);
 		}
 
-		[JetBrains.Annotations.ResharperAnnotations.StringFormatMethod("format")]
+		[JetBrains.Annotations.StringFormatMethod("format")]
 		public void DebugFormat(IFormatProvider provider, string format, params object[] args)
 		{
 			m_Logger.Debug(provider, format, args);
