@@ -159,7 +159,7 @@ namespace Evvovik.Connect.Logging.Core
 
         if (paramArgs.Length == 0)
         {
-          str.AppendFormat(")");
+          str.Append(")");
           if (isResult)
           {
             str.Append(" =>  ");

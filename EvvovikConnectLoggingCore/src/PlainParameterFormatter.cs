@@ -24,7 +24,7 @@ namespace Evvovik.Connect.Logging.Core
       }
       else
       {
-        str.AppendFormat("<null>");
+        str.Append("<null>");
       }
 
       return str;
