@@ -43,8 +43,7 @@ namespace Evvovik.Connect.Logging.Core
           str.Append(parameter.Name);
 
         str.Append('=');
-        StringBuilder paramValue = FormatSafelyParameterValue(parameter);
-        str.Append(paramValue);
+        str.Append(FormatSafelyParameterValue(parameter));
       }
 
       str.Append(']');

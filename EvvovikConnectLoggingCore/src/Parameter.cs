@@ -1,6 +1,5 @@
 using System;
 using Evvovik.Connect.Logging.Interfaces;
-using System.Text;
 
 namespace Evvovik.Connect.Logging.Core
 {
@@ -22,9 +21,7 @@ namespace Evvovik.Connect.Logging.Core
     {
       try
       {
-        var str = new StringBuilder();
-        str.Append(_parameterFormatter.FormatParameter(this));
-        return str.ToString();
+        return _parameterFormatter.FormatParameter(this).ToString();
       }
       catch (Exception ex)
       {

@@ -80,8 +80,7 @@ namespace Evvovik.Connect.Logging.Frontend.Library.Postsharp
                         // Arguments are read by parameter position, so the logged names and values
                         // stay paired in declaration order; out parameters show their value on
                         // entry.
-                        IParameter par = logger.Parameter(parm.Name, args.Arguments[parm.Position]);
-                        lParameters.Add(par);
+                        lParameters.Add(logger.Parameter(parm.Name, args.Arguments[parm.Position]));
                     }
 
                     // we need information about the actual method
@@ -164,8 +163,7 @@ namespace Evvovik.Connect.Logging.Frontend.Library.Postsharp
                     {
                         List<IParameter> lParameters = new List<IParameter>();
                         // retrieve the return value and deliver it in a parameter array
-                        IParameter par = logger.Parameter(args.Method.Name, args.ReturnValue);
-                        lParameters.Add(par);
+                        lParameters.Add(logger.Parameter(args.Method.Name, args.ReturnValue));
                         
                         
                         string context = string.Empty;
